@@ -59,6 +59,7 @@ public class TapMechanix : MonoBehaviour {
             Results.SetActive(true);
             Results.transform.GetChild(0).gameObject.SetActive(true);
             Results.transform.GetChild(1).gameObject.SetActive(false);
+            Results.transform.GetChild(2).gameObject.SetActive(false);
             HUD.gameObject.SetActive(false);
             Menu.transform.GetChild(1).gameObject.SetActive(true);
             gameObject.SetActive(false);
