@@ -105,6 +105,9 @@ public class GameTests
         Assert.InRange(Angles("bottle").x, 230, 310);
         Assert.InRange(Angles("bottle").y, -25, 25);
         Assert.NotEqual(0, Angles("bottle").y);
+        Find("bottle").transform.eulerAngles = new Vector3(270, 350, 0); // -10 as Unity reads it back
+        _game.Run("wait 1");
+        Assert.InRange((Angles("bottle").y + 385) % 360, 0, 50);
     }
 
     [Fact]

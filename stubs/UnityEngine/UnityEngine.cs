@@ -47,6 +47,7 @@ namespace UnityEngine
         public static float Sin(float f) => (float)System.Math.Sin(f);
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Lerp(float a, float b, float t) => a + (b - a) * System.Math.Clamp(t, 0F, 1F);
+        public static float LerpAngle(float a, float b, float t) => Lerp(a, a + ((b - a) % 360 + 540) % 360 - 180, t);
         public static int RoundToInt(float f) => (int)System.Math.Round(f);
     }
 

@@ -45,7 +45,7 @@ public class BottleAnimations : MonoBehaviour {
             _timer2 -= Time.deltaTime;
             Vector3 angles = transform.eulerAngles;
             angles.x = Mathf.Lerp(angles.x, _angleDestination, Time.deltaTime);
-            angles.y = Mathf.Lerp(angles.y, _yeahDestination, Time.deltaTime);
+            angles.y = Mathf.LerpAngle(angles.y, _yeahDestination, Time.deltaTime);
             transform.eulerAngles = angles;
         }
     }
