@@ -15,7 +15,7 @@ public class BottleAnimations : MonoBehaviour {
     private float _timer2;
     private float _heightDestination;
     private float _angleDestination;
-    private float _yeahDestination;
+    private float _yawDestination;
 
     private const float _MIN_ = 0F;
     private const float _MAX_ = 0.15F;
@@ -37,7 +37,7 @@ public class BottleAnimations : MonoBehaviour {
         if (_timer2 <= 0)
         {
             _angleDestination = Random.Range(230F, 310F);
-            _yeahDestination = Random.Range(-25F, 25F);
+            _yawDestination = Random.Range(-25F, 25F);
             _timer2 = Random.Range(0.7F, 1.9F);
         }
         else
@@ -45,7 +45,7 @@ public class BottleAnimations : MonoBehaviour {
             _timer2 -= Time.deltaTime;
             Vector3 angles = transform.eulerAngles;
             angles.x = Mathf.Lerp(angles.x, _angleDestination, Time.deltaTime);
-            angles.y = Mathf.LerpAngle(angles.y, _yeahDestination, Time.deltaTime);
+            angles.y = Mathf.LerpAngle(angles.y, _yawDestination, Time.deltaTime);
             transform.eulerAngles = angles;
         }
     }
