@@ -22,7 +22,7 @@ public class TapMechanix : MonoBehaviour {
     private float _timer;
     private float _coolDown;
     private float _force;
-    private float _awakens;
+    private float _windForce;
     
     private Rigidbody _actorBody;
     private Transform _actorTransform;
@@ -37,7 +37,7 @@ public class TapMechanix : MonoBehaviour {
         _timer = 0;
         _coolDown = 0;
         _force = 1F;
-        _awakens = 0.5F;
+        _windForce = 0.5F;
 
         _actorBody = GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>();
         _actorTransform = GameObject.FindGameObjectWithTag("Player").transform;
@@ -92,7 +92,7 @@ public class TapMechanix : MonoBehaviour {
         if (Input.GetMouseButtonDown(1) && _coolDown <= 0)
         {
             float angle = FindTapAngle();
-            MoveActor(angle, _awakens);
+            MoveActor(angle, _windForce);
             _coolDown = _COOLDOWN_THRESHOLD;
             GameObject tempObj = Instantiate(Wind, new Vector3(transform.position.x, 0.3F, transform.position.z), Quaternion.identity);
             tempObj.transform.eulerAngles = new Vector3(0, -angle * 180 / Mathf.PI, 0);
