@@ -11,8 +11,8 @@ public class BottleAnimations : MonoBehaviour {
 		
 	}
 
-    private float _timer1;
-    private float _timer2;
+    private float _heightTimer;
+    private float _angleTimer;
     private float _heightDestination;
     private float _angleDestination;
     private float _yawDestination;
@@ -21,28 +21,28 @@ public class BottleAnimations : MonoBehaviour {
     private const float _MAX_ = 0.15F;
 	// Update is called once per frame
 	void Update () {
-        if (_timer1 <= 0)
+        if (_heightTimer <= 0)
         {
             _heightDestination = Random.Range(_MIN_, _MAX_);
-            _timer1 = Random.Range(0.7F, 1.9F);
+            _heightTimer = Random.Range(0.7F, 1.9F);
         }
         else
         {
-            _timer1 -= Time.deltaTime;
+            _heightTimer -= Time.deltaTime;
             Vector3 position = transform.position;
             position.y = Mathf.Lerp(position.y, _heightDestination, Time.deltaTime);
             transform.position = position;
         }
 
-        if (_timer2 <= 0)
+        if (_angleTimer <= 0)
         {
             _angleDestination = Random.Range(230F, 310F);
             _yawDestination = Random.Range(-25F, 25F);
-            _timer2 = Random.Range(0.7F, 1.9F);
+            _angleTimer = Random.Range(0.7F, 1.9F);
         }
         else
         {
-            _timer2 -= Time.deltaTime;
+            _angleTimer -= Time.deltaTime;
             Vector3 angles = transform.eulerAngles;
             angles.x = Mathf.Lerp(angles.x, _angleDestination, Time.deltaTime);
             angles.y = Mathf.LerpAngle(angles.y, _yawDestination, Time.deltaTime);
